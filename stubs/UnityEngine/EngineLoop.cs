@@ -66,14 +66,7 @@ namespace UnityEngine
 		{
 			Time.deltaTime = EngineLoop.FRAME_TIME;
 			Time.time += EngineLoop.FRAME_TIME;
-			foreach (MonoBehaviour script in EngineLoop.Active<MonoBehaviour>())
-			{
-				if (!script.bStarted && EngineLoop.IsLive(script))
-				{
-					script.bStarted = true;
-					EngineLoop.Send(script, "Start");
-				}
-			}
+			EngineLoop.StartScripts();
 			EngineLoop.Contacts();
 			EngineLoop.SendToAll("Update");
 			foreach (Animation animation in EngineLoop.Active<Animation>())
@@ -96,6 +89,25 @@ namespace UnityEngine
 			EngineLoop.SendToAll("OnApplicationPause", pause);
 		}
 
+		/// <summary>
+		/// Start runs once, before a script's first Update.
+		/// </summary>
+		private static void StartScripts()
+		{
+			foreach (MonoBehaviour script in EngineLoop.Active<MonoBehaviour>())
+			{
+				if (!script.bStarted && EngineLoop.IsLive(script))
+				{
+					script.bStarted = true;
+					EngineLoop.Send(script, "Start");
+				}
+			}
+		}
+
+		/// <summary>
+		/// Replaces the scene's objects, all but the kept ones, with those of that build index,
+		/// wakes and starts them, ready for the next frame's input.
+		/// </summary>
 		private static void Load(int buildIndex)
 		{
 			EngineLoop.iPendingScene = -1;
@@ -116,6 +128,7 @@ namespace UnityEngine
 					EngineLoop.Enable(gameObject);
 				}
 			}
+			EngineLoop.StartScripts();
 		}
 
 		/// <summary>
