@@ -111,6 +111,7 @@ namespace UnityEngine
 		private static void Load(int buildIndex)
 		{
 			EngineLoop.iPendingScene = -1;
+			EngineLoop.contacts.Clear();
 			foreach (GameObject gameObject in EngineLoop.objects.ToArray())
 			{
 				if ((object)gameObject.transform.parent == null && !gameObject.bKept)
