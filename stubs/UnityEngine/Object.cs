@@ -67,7 +67,7 @@ namespace UnityEngine
 
 		public override bool Equals(object other)
 		{
-			return this == (other as Object);
+			return (object)this == other;
 		}
 
 		public override int GetHashCode()
