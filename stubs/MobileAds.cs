@@ -1,6 +1,8 @@
 // Stand-in for the mobile ad network (not the network): a banner shown or hidden, and a reward video
-// that is ready once loaded and, when shown, earns its reward and then closes.
+// that is ready once loaded and, when shown, earns its reward and then closes. Showing and hiding the
+// banner are printed.
 using System;
+using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
@@ -14,6 +16,7 @@ namespace GoogleMobileAds.Api
 		public void Show()
 		{
 			BannerView.Showing = this;
+			Debug.Log("Ads: banner shown");
 		}
 
 		public void Destroy()
@@ -21,6 +24,7 @@ namespace GoogleMobileAds.Api
 			if (BannerView.Showing == this)
 			{
 				BannerView.Showing = null;
+				Debug.Log("Ads: banner hidden");
 			}
 		}
 	}
