@@ -1,23 +1,48 @@
 // Stand-in for the Play Games services (not the service): a local player signs in and out, and the
-// leaderboard scores with their tags, the unlocked achievements and one cloud save of bytes are held
-// in memory. Showing the leaderboard or the achievements prints what they hold.
+// leaderboard scores with their tags, the unlocked achievements and one cloud save of bytes are kept
+// in a file, as the service keeps them across installs; sign-in is not kept. Showing the leaderboard
+// or the achievements prints what they hold.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace GooglePlayGames
 {
 	public class PlayGamesPlatform
 	{
+		/// <summary>
+		/// The file that holds what the service keeps for the player.
+		/// </summary>
+		public static string path = "PlayGames.json";
+
 		public static PlayGamesPlatform Instance = new PlayGamesPlatform();
 
 		private bool bAuthenticated;
 
-		private List<string> scores = new List<string>();
+		private Kept kept = new Kept();
 
-		private List<string> achievements = new List<string>();
+		private class Kept
+		{
+			public List<string> scores = new List<string>();
 
-		private byte[] savedGame;
+			public List<string> achievements = new List<string>();
+
+			public byte[] savedGame;
+		}
+
+		public PlayGamesPlatform()
+		{
+			if (File.Exists(PlayGamesPlatform.path))
+			{
+				this.kept = JsonUtility.FromJson<Kept>(File.ReadAllText(PlayGamesPlatform.path));
+			}
+		}
+
+		private void Keep()
+		{
+			File.WriteAllText(PlayGamesPlatform.path, JsonUtility.ToJson(this.kept));
+		}
 
 		/// <summary>
 		/// The local player signs in; a sign-in that is not silent shows its prompt first.
@@ -44,21 +69,23 @@ namespace GooglePlayGames
 
 		public void ReportScore(long score, string board, long tag)
 		{
-			this.scores.Add(board + ": " + score + " (tag " + tag + ")");
+			this.kept.scores.Add(board + ": " + score + " (tag " + tag + ")");
+			this.Keep();
 		}
 
 		public void UnlockAchievement(string achievementId)
 		{
-			if (!this.achievements.Contains(achievementId))
+			if (!this.kept.achievements.Contains(achievementId))
 			{
-				this.achievements.Add(achievementId);
+				this.kept.achievements.Add(achievementId);
+				this.Keep();
 			}
 		}
 
 		public void ShowLeaderboardUI(string board)
 		{
 			Debug.Log("Play Games leaderboard " + board + ":");
-			foreach (string score in this.scores)
+			foreach (string score in this.kept.scores)
 			{
 				if (score.StartsWith(board + ": "))
 				{
@@ -70,7 +97,7 @@ namespace GooglePlayGames
 		public void ShowAchievementsUI()
 		{
 			Debug.Log("Play Games achievements:");
-			foreach (string achievement in this.achievements)
+			foreach (string achievement in this.kept.achievements)
 			{
 				Debug.Log(achievement);
 			}
@@ -81,12 +108,13 @@ namespace GooglePlayGames
 		/// </summary>
 		public void ReadSavedGame(Action<byte[]> callback)
 		{
-			callback(this.savedGame);
+			callback(this.kept.savedGame);
 		}
 
 		public void WriteSavedGame(byte[] data)
 		{
-			this.savedGame = data;
+			this.kept.savedGame = data;
+			this.Keep();
 		}
 	}
 }

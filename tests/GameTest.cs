@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest(int width, int height)
 	{
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+		PlayGamesPlatform.path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
 		PlayGamesPlatform.Instance = new PlayGamesPlatform();
 		RewardBasedVideoAd.Instance = new RewardBasedVideoAd();
 		BannerView.Showing = null;
@@ -36,6 +37,7 @@ public abstract class GameTest : IDisposable
 	{
 		Console.SetOut(this.console);
 		File.Delete(PlayerPrefs.path);
+		File.Delete(PlayGamesPlatform.path);
 	}
 
 	protected static void Do(params string[] commands)
