@@ -202,6 +202,7 @@ public class CGame : MonoBehaviour {
 			if( MultiPlayMenuManager.Instance.RewardBasedVideoRewarded ) {
 				endingPopup.SetActive(false);
 				if( !player.removeCollisionBlock() ) {
+					MultiPlayMenuManager.Instance.RewardBasedVideoRewarded = false;
 					this.onClickRestartButton();
 					return;
 				}
@@ -378,6 +379,7 @@ public class CGame : MonoBehaviour {
 		fShowAddMyCoinAnimationDelay = 0;
 		fSHowGetCoinAnimationDelay = 0;
 		bNewRecord = false;
+		BestScore.gameObject.SetActive(true);
 		CoinText.text = iGetCoin.ToString();
 
 
@@ -457,7 +459,7 @@ public class CGame : MonoBehaviour {
 		
 		if( bChance ) {
 			iGetCoin = iGetCoin * player._ball.iCoin;
-			iLastGetCoin = iGetCoin;
+			iLastGetCoin = (int)(meter / 25) * player._ball.iCoin;
 		}
 		else {
 			iGetCoin = iGetCoin * player._ball.iCoin;

@@ -236,6 +236,14 @@ public class JobTests : GameTest
 		Assert.Equal(0.3f, Find<UISprite>("ContinueButton").alpha);
 		Do("click ContinueButton", "wait 2");
 		Assert.True(Shown("endingPopup"));
+		// An achievement paid at the first death stays paid after the continue.
+		Data.MummyZombieKillCount = 100;
+		coins = Data.iCoin;
+		Do("click RestartButton", "wait 200");
+		Die();
+		Do("click ContinueButton", "wait 2");
+		Die();
+		Assert.Equal(coins + Meter() / 25 + 100, Saved.iCoin);
 	}
 
 	[Fact]
