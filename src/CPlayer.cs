@@ -87,7 +87,7 @@ public class CPlayer : MonoBehaviour
 		this.boxDestoryEffects = new ParticleSystem[5];
 		this.ballDestoryEffects = new ParticleSystem[30];
 		this.shooter = GameObject.Find("Shooter");
-		GameObject uIRoot = GameObject.Find("UI Root");
+		GameObject uiRoot = GameObject.Find("UI Root");
 		this.circle = base.GetComponent<CircleCollider2D>();
 		this.trail_obj = GameObject.Find("trail");
 		this.trailReference = this.trail_obj.GetComponent<SplineTrailRenderer>();
@@ -98,19 +98,19 @@ public class CPlayer : MonoBehaviour
 		this._ball.setType(MultiPlayMenuManager.Instance.mProgress.data.iBallSkinIdx);
 		for (int i = 0; i < this.balls.Length; i++)
 		{
-			this.balls[i] = UnityEngine.Object.Instantiate<GameObject>(this.prefab_ball, uIRoot.transform).GetComponent<CBall>();
+			this.balls[i] = Instantiate(this.prefab_ball, uiRoot.transform).GetComponent<CBall>();
 			this.balls[i].transform.localPosition = new Vector3(0f, base.gameObject.transform.localPosition.y, 0f);
 			this.balls[i].gameObject.SetActive(false);
 		}
 		for (int j = 0; j < this.boxDestoryEffects.Length; j++)
 		{
-			this.boxDestoryEffects[j] = UnityEngine.Object.Instantiate<GameObject>(this.prefab_boxDestoryEffect, uIRoot.transform).GetComponent<ParticleSystem>();
+			this.boxDestoryEffects[j] = Instantiate(this.prefab_boxDestoryEffect, uiRoot.transform).GetComponent<ParticleSystem>();
 			this.boxDestoryEffects[j].Stop();
 			this.boxDestoryEffects[j].gameObject.SetActive(false);
 		}
 		for (int k = 0; k < this.ballDestoryEffects.Length; k++)
 		{
-			this.ballDestoryEffects[k] = UnityEngine.Object.Instantiate<GameObject>(this.prefab_ballDestoryEffect, uIRoot.transform).GetComponent<ParticleSystem>();
+			this.ballDestoryEffects[k] = Instantiate(this.prefab_ballDestoryEffect, uiRoot.transform).GetComponent<ParticleSystem>();
 			this.ballDestoryEffects[k].Stop();
 			this.ballDestoryEffects[k].gameObject.SetActive(false);
 		}
@@ -139,12 +139,12 @@ public class CPlayer : MonoBehaviour
 		this.shooter.transform.localPosition = new Vector3(0f, -530f, 0f);
 		this.label.transform.localScale = new Vector3(1f, 1f);
 		base.transform.localPosition = new Vector2(0f, -442f);
-		float num = 0f;
+		float fCameraOffset = 0f;
 		if (MultiPlayMenuManager.Instance.b18_9)
 		{
-			num = 80f;
+			fCameraOffset = 80f;
 		}
-		this.cameraPosition.Set(0f, num, 0f);
+		this.cameraPosition.Set(0f, fCameraOffset, 0f);
 		this.nguiCam.transform.localPosition = this.cameraPosition;
 		this.shootDelay = 0f;
 		this.clearTrail();
@@ -171,9 +171,9 @@ public class CPlayer : MonoBehaviour
 		{
 			return;
 		}
-		float num = 625f * this.dt * this._ball.fMovespeed;
-		float num2 = 500f * this.dt;
-		float num3 = 0f;
+		float fSideSpeed = 625f * this.dt * this._ball.fMovespeed;
+		float fRiseSpeed = 500f * this.dt;
+		float fTouchOffset = 0f;
 		if (this.fSlow < 1f)
 		{
 			this.fSlow += Time.deltaTime * 0.3f;
@@ -201,43 +201,43 @@ public class CPlayer : MonoBehaviour
 		}
 		if (Input.touchCount == 1)
 		{
-			num3 = Input.touches[0].position.x - (float)Screen.width * 0.5f;
-			if (num3 > 0f)
+			fTouchOffset = Input.touches[0].position.x - Screen.width * 0.5f;
+			if (fTouchOffset > 0f)
 			{
 				if (this.bRight)
 				{
-					this.moveSpeed.x = num;
+					this.moveSpeed.x = fSideSpeed;
 				}
 			}
 			else if (this.bLeft)
 			{
-				this.moveSpeed.x = -num;
+				this.moveSpeed.x = -fSideSpeed;
 			}
 			this.moveSpeed.y = 0f;
 			base.gameObject.transform.localPosition += this.moveSpeed;
 		}
 		else if (Input.touchCount >= 2)
 		{
-			// When both touches began at the same moment, num3 stays 0 and the head steers left,
+			// When both touches began at the same moment, fTouchOffset stays 0 and the head steers left,
 			// if left is allowed.
 			if (this.touchTime[0] > this.touchTime[1])
 			{
-				num3 = Input.touches[0].position.x - (float)Screen.width * 0.5f;
+				fTouchOffset = Input.touches[0].position.x - Screen.width * 0.5f;
 			}
 			else if (this.touchTime[0] < this.touchTime[1])
 			{
-				num3 = Input.touches[1].position.x - (float)Screen.width * 0.5f;
+				fTouchOffset = Input.touches[1].position.x - Screen.width * 0.5f;
 			}
-			if (num3 > 0f)
+			if (fTouchOffset > 0f)
 			{
 				if (this.bRight)
 				{
-					this.moveSpeed.x = num;
+					this.moveSpeed.x = fSideSpeed;
 				}
 			}
 			else if (this.bLeft)
 			{
-				this.moveSpeed.x = -num;
+				this.moveSpeed.x = -fSideSpeed;
 			}
 			this.moveSpeed.y = 0f;
 			base.gameObject.transform.localPosition += this.moveSpeed;
@@ -251,25 +251,25 @@ public class CPlayer : MonoBehaviour
 		{
 			// Upward speed grows with the wave at 9.375 per wave and stops at 500, which wave 54
 			// and later reach. The per-frame rise is (500 + extra) * dt * fSlow.
-			float num4 = (float)iWave * 9.375f;
-			if (num4 > 500f)
+			float fWaveSpeed = iWave * 9.375f;
+			if (fWaveSpeed > 500f)
 			{
-				num4 = 500f;
+				fWaveSpeed = 500f;
 			}
 			this.moveSpeed.x = 0f;
-			this.moveSpeed.y = (num2 + num4 * this.dt) * this.fSlow;
+			this.moveSpeed.y = (fRiseSpeed + fWaveSpeed * this.dt) * this.fSlow;
 			base.transform.localPosition += this.moveSpeed;
 		}
 		// The camera follows once the head passes -200, keeping it 200 units above the head. Below
 		// that point the shoot sound plays each frame.
 		if (base.transform.localPosition.y >= -200f)
 		{
-			float num5 = 0f;
+			float fCameraOffset = 0f;
 			if (MultiPlayMenuManager.Instance.b18_9)
 			{
-				num5 = 80f;
+				fCameraOffset = 80f;
 			}
-			this.cameraPosition.Set(0f, base.transform.localPosition.y + 200f + num5, 0f);
+			this.cameraPosition.Set(0f, base.transform.localPosition.y + 200f + fCameraOffset, 0f);
 			this.nguiCam.transform.localPosition = this.cameraPosition;
 		}
 		else
@@ -349,7 +349,7 @@ public class CPlayer : MonoBehaviour
 			if (this.CollisionBlock.iHp <= 0)
 			{
 				this.playBoxDestoryEffect(this.CollisionBlock.gameObject.transform.localPosition);
-				string name = this.CollisionBlock.GetComponent<CBlock>().getName();
+				string name = this.CollisionBlock.getName();
 				if (name.Equals("zombie2"))
 				{
 					MultiPlayMenuManager.Instance.mProgress.data.MummyZombieKillCount++;
@@ -387,12 +387,12 @@ public class CPlayer : MonoBehaviour
 				{
 					this.rightShaking = false;
 				}
-				float num = 0f;
+				float fCameraOffset = 0f;
 				if (MultiPlayMenuManager.Instance.b18_9)
 				{
-					num = 80f;
+					fCameraOffset = 80f;
 				}
-				this.cameraShaking.Set((float)shakeOffset, base.transform.localPosition.y + 200f + num, 0f);
+				this.cameraShaking.Set(shakeOffset, base.transform.localPosition.y + 200f + fCameraOffset, 0f);
 				this.nguiCam.transform.localPosition = this.cameraShaking;
 			}
 		}
@@ -501,24 +501,24 @@ public class CPlayer : MonoBehaviour
 	{
 		CatmullRomSpline spline = this.trailReference.spline;
 		this.trail_obj.transform.localPosition = base.transform.localPosition;
-		float num = spline.Length();
+		float fLength = spline.Length();
 		// While blocked, balls creep forward at 0.02 + (0.1 - fCollisionSpeed) * 0.1 per frame,
 		// e.g. 0.025 at 0.05 s. While moving, a step of 100 snaps them to their limit.
-		float num2 = (0.1f - this.fCollisionSpeed) * 10f;
-		float num3 = (!this.bMove) ? (2f + num2) : 10000f;
-		num3 *= 0.01f;
-		Vector3 vector = spline.FindPositionFromDistance(num);
+		float fSpeedUp = (0.1f - this.fCollisionSpeed) * 10f;
+		float fStep = (!this.bMove) ? (2f + fSpeedUp) : 10000f;
+		fStep *= 0.01f;
+		Vector3 headPosition = spline.FindPositionFromDistance(fLength);
 		for (int i = 0; i < this.balls.Length; i++)
 		{
-			float num4 = this.balls[i].distance + num3;
+			float fDistance = this.balls[i].distance + fStep;
 			// Ball i keeps 0.07 spline units behind the head for each slot of iTarget; a negative
 			// target clamps to the head.
-			float num5 = num - (float)((this.balls[i].iTarget >= 0) ? this.balls[i].iTarget : 0) * 0.07f;
-			this.balls[i].distance = Mathf.Clamp(num4, 0f, num5);
+			float fMaxDistance = fLength - ((this.balls[i].iTarget >= 0) ? this.balls[i].iTarget : 0) * 0.07f;
+			this.balls[i].distance = Mathf.Clamp(fDistance, 0f, fMaxDistance);
 			this.balls[i].transform.position = spline.FindPositionFromDistance(this.balls[i].distance);
 			// With a full pool, a ball that has reached the head is sent back to the tail slot, so
 			// the trail looks endless.
-			if (this.iCount >= this.balls.Length && this.balls[i].iTarget < 0 && vector == this.balls[i].transform.position)
+			if (this.iCount >= this.balls.Length && this.balls[i].iTarget < 0 && headPosition == this.balls[i].transform.position)
 			{
 				this.balls[i].iTarget = this.balls.Length - 1;
 			}
@@ -528,10 +528,10 @@ public class CPlayer : MonoBehaviour
 	private void refreshTrail()
 	{
 		this.trail_obj.transform.localPosition = base.transform.localPosition;
-		float num = this.trailReference.spline.Length();
+		float fLength = this.trailReference.spline.Length();
 		for (int i = 0; i < this.balls.Length; i++)
 		{
-			this.balls[i].distance = num - (float)this.balls[i].iTarget * 0.07f;
+			this.balls[i].distance = fLength - this.balls[i].iTarget * 0.07f;
 			this.balls[i].transform.position = this.trailReference.spline.FindPositionFromDistance(this.balls[i].distance);
 		}
 	}
@@ -645,8 +645,8 @@ public class CPlayer : MonoBehaviour
 		// forward motion. Between 45 and 125 degrees it is a side hit, which blocks steering
 		// toward that side.
 		Vector3 normal = collision.contacts[0].normal;
-		float num = Vector3.Angle(normal, Vector3.down);
-		if (num <= 45f)
+		float fAngle = Vector3.Angle(normal, Vector3.down);
+		if (fAngle <= 45f)
 		{
 			this.bMove = false;
 			if (collision.gameObject.CompareTag("BLOCK"))
@@ -667,7 +667,7 @@ public class CPlayer : MonoBehaviour
 				}
 			}
 		}
-		else if (num > 45f && num < 125f)
+		else if (fAngle > 45f && fAngle < 125f)
 		{
 			if (base.gameObject.transform.localPosition.x > collision.gameObject.transform.localPosition.x)
 			{
