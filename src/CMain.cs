@@ -67,18 +67,16 @@ public class CMain : MonoBehaviour
 		this.bChangeScene = false;
 		// Cloud data can arrive after the menu loads, so the shop refreshes its contents through
 		// this callback.
-		MultiPlayMenuManager.LoadedCloudData = new Action(this.ShowShop);
+		MultiPlayMenuManager.LoadedCloudData = this.ShowShop;
 		// Tall screens (height/width of 1.9 or more, e.g. 2280/1080 = 2.11) lift the camera 80
 		// units; other screens hide the cover.
-		if ((float)Screen.height / (float)Screen.width >= 1.9f)
+		if ((float)Screen.height / Screen.width >= 1.9f)
 		{
-			GameObject gameObject = GameObject.Find("Camera");
-			gameObject.transform.localPosition += new Vector3(0f, 80f);
+			GameObject.Find("Camera").transform.localPosition += new Vector3(0f, 80f);
 		}
 		else
 		{
-			GameObject gameObject2 = GameObject.Find("cover");
-			gameObject2.SetActive(false);
+			GameObject.Find("cover").SetActive(false);
 		}
 	}
 
@@ -138,12 +136,12 @@ public class CMain : MonoBehaviour
 			{
 				this.startButtonAnimationIdx = 0;
 			}
-			int num = this.startButtonAnimationIdx;
-			if (num >= this.startButtonSpritesName.Length)
+			int iSpriteIdx = this.startButtonAnimationIdx;
+			if (iSpriteIdx >= this.startButtonSpritesName.Length)
 			{
-				num = 0;
+				iSpriteIdx = 0;
 			}
-			this.startButtonSprite.spriteName = this.startButtonSpritesName[num];
+			this.startButtonSprite.spriteName = this.startButtonSpritesName[iSpriteIdx];
 		}
 	}
 

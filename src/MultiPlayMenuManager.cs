@@ -44,7 +44,7 @@ public class MultiPlayMenuManager : MonoBehaviour
 		}
 		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 		this.mProgress = CSaveGame.LoadFromDisk();
-		this.b18_9 = ((float)Screen.height / (float)Screen.width >= 1.9f);
+		this.b18_9 = ((float)Screen.height / Screen.width >= 1.9f);
 		RewardBasedVideoAd.Instance.LoadAd();
 	}
 
@@ -70,7 +70,7 @@ public class MultiPlayMenuManager : MonoBehaviour
 
 	public void Authorize(bool bSilent)
 	{
-		PlayGamesPlatform.Instance.Authenticate(bSilent, new Action<bool>(this.onAuthenticated));
+		PlayGamesPlatform.Instance.Authenticate(bSilent, this.onAuthenticated);
 	}
 
 	public void SocialLogin()
@@ -87,7 +87,7 @@ public class MultiPlayMenuManager : MonoBehaviour
 	{
 		if (bSuccess)
 		{
-			PlayGamesPlatform.Instance.ReadSavedGame(new Action<byte[]>(this.onReadCloudData));
+			PlayGamesPlatform.Instance.ReadSavedGame(this.onReadCloudData);
 		}
 	}
 
@@ -126,7 +126,7 @@ public class MultiPlayMenuManager : MonoBehaviour
 	{
 		if (this.Authenticated)
 		{
-			PlayGamesPlatform.Instance.ReportScore((long)score, Ids.LEADERBOARD_ID, tag);
+			PlayGamesPlatform.Instance.ReportScore(score, Ids.LEADERBOARD_ID, tag);
 		}
 	}
 
@@ -181,7 +181,7 @@ public class MultiPlayMenuManager : MonoBehaviour
 	{
 		if (this.isReadyVideo())
 		{
-			RewardBasedVideoAd.Instance.Show(new Action(this.onVideoRewarded), new Action(this.onVideoClosed));
+			RewardBasedVideoAd.Instance.Show(this.onVideoRewarded, this.onVideoClosed);
 		}
 	}
 
