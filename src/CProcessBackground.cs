@@ -35,25 +35,25 @@ public class CProcessBackground : MonoBehaviour
 		this.bgs[1].transform.localPosition = new Vector2(0f, 1270f);
 		this.bgs[2].transform.localPosition = new Vector2(0f, 2540f);
 		this.fLastPosition = this.bgs[2].transform.localPosition.y;
-		int num = UnityEngine.Random.Range(0, 3);
-		string text = "bg";
-		if (num == 0)
+		int iBackground = UnityEngine.Random.Range(0, 3);
+		string spriteName = "bg";
+		if (iBackground == 0)
 		{
-			text = "bg";
+			spriteName = "bg";
 		}
-		else if (num == 1)
+		else if (iBackground == 1)
 		{
-			text = "bg1";
+			spriteName = "bg1";
 		}
 		else
 		{
-			text = "bg2";
+			spriteName = "bg2";
 		}
 		// All effect overlays share the same fixed alpha, reapplied on each init.
 		float alpha = 0.7058824f;
 		for (int i = 0; i < this.bgs.Length; i++)
 		{
-			this.bgs[i].GetComponent<UISprite>().spriteName = text;
+			this.bgs[i].GetComponent<UISprite>().spriteName = spriteName;
 		}
 		for (int j = 0; j < this.bgeffects.Length; j++)
 		{
@@ -63,24 +63,23 @@ public class CProcessBackground : MonoBehaviour
 
 	private void Update()
 	{
-		float num = 0f;
-		float num2 = 0f;
+		float fDistance = 0f;
+		float fCameraOffset = 0f;
 		// Cancels most of the tall-screen camera lift. The lift is 80 but 76 is subtracted, so the
 		// tiles lag 4 units.
 		if (MultiPlayMenuManager.Instance.b18_9)
 		{
-			num2 = 76f;
+			fCameraOffset = 76f;
 		}
-		float y = this.nguiCamera.transform.localPosition.y - num2;
+		float y = this.nguiCamera.transform.localPosition.y - fCameraOffset;
 		for (int i = 0; i < 3; i++)
 		{
-			num = y - this.bgs[i].gameObject.transform.localPosition.y;
+			fDistance = y - this.bgs[i].transform.localPosition.y;
 			// A tile fully below the view moves to one tile height above the current top tile.
 			// fLastPosition always tracks that top tile, so the tiles never overlap.
-			if (num > 1270f)
+			if (fDistance > 1270f)
 			{
-				num = 1270f;
-				this.fLastPosition += num;
+				this.fLastPosition += 1270f;
 				this.bgs[i].transform.localPosition = new Vector3(0f, this.fLastPosition, 0f);
 			}
 		}
