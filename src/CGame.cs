@@ -220,27 +220,22 @@ public class CGame : MonoBehaviour {
 		
 		processScore();
 
-		float fNewPosition = 0;
+		float fCameraOffset = 0;
 		if( MultiPlayMenuManager.Instance.b18_9 )
 		{
-			fNewPosition = 80;
+			fCameraOffset = 80;
 		}
 
-		if( (nguiCam.transform.localPosition.y - fNewPosition) > fBlockCreateLastPosition)
+		if( (nguiCam.transform.localPosition.y - fCameraOffset) > fBlockCreateLastPosition)
 		{
 			float fAddCreatePosition = 1640;
-			fBlockCreateLastPosition = (nguiCam.transform.localPosition.y - fNewPosition) + fAddCreatePosition;
-
-			int meter = meter2Score(nguiCam.transform.localPosition.y - fNewPosition);
-
-			int min = 1;
-			int max = 5;
+			fBlockCreateLastPosition = (nguiCam.transform.localPosition.y - fCameraOffset) + fAddCreatePosition;
 
 			int coin_min = 1 + (int)(iWave * 0.1f);
 			int coin_max = 3 + (int)(iWave * 0.1f);
 
-			min = 1 + (int)(iWave * 0.5f);
-			max = 5 + (int)(iWave * 1.5f);
+			int min = 1 + (int)(iWave * 0.5f);
+			int max = 5 + (int)(iWave * 1.5f);
 			
 			createBlocks(fBlockCreateLastPosition, 3, 5, min, max, (int)((iWave-1) * 0.5f));
 			createBlocks(fBlockCreateLastPosition + (fAddCreatePosition * 0.5f), 3, 4, min, max, (int)((iWave-1) * 0.5f));
@@ -309,29 +304,29 @@ public class CGame : MonoBehaviour {
 	}
 	
 	void refreshCoin() {
-		myCoinText.GetComponent<UILabel>().AssumeNaturalSize();
-		float pos = 33 - myCoinText.GetComponent<UILabel>().width;
+		myCoinText.AssumeNaturalSize();
+		float pos = 33 - myCoinText.width;
 		Vector3 v = myCoinText.transform.localPosition;
 		v.x = pos;
-		myCoiniCon.transform.transform.localPosition = v;
+		myCoiniCon.transform.localPosition = v;
 	}
 
 	void refreshGetCoin() {
 		CoinText.AssumeNaturalSize();
-		float pos = 28 - CoinText.GetComponent<UILabel>().width * 0.5f;
+		float pos = 28 - CoinText.width * 0.5f;
 		Vector3 v = CoinText.transform.localPosition;
 		v.x = pos;
-		getCoiniCon.transform.transform.localPosition = v;
+		getCoiniCon.transform.localPosition = v;
 	}
 
 	void processScore(){
-		float fAdd = 0;
+		float fCameraOffset = 0;
 		if( MultiPlayMenuManager.Instance.b18_9 )
 		{
-			fAdd = 80;
+			fCameraOffset = 80;
 		}
 
-		int meter = meter2Score(nguiCam.transform.localPosition.y - fAdd);
+		int meter = meter2Score(nguiCam.transform.localPosition.y - fCameraOffset);
 		Score.text = Etc.getStrMeter(meter);
 		
 		int bestScore = meter2Score(MultiPlayMenuManager.Instance.mProgress.data.fMeter);
@@ -383,16 +378,16 @@ public class CGame : MonoBehaviour {
 		CoinText.text = iGetCoin.ToString();
 
 
-		float fAdd = 0;
+		float fCameraOffset = 0;
 		if( MultiPlayMenuManager.Instance.b18_9 )
 		{
-			fAdd = 80;
+			fCameraOffset = 80;
 		}
 		
-		int meter = meter2Score(nguiCam.transform.localPosition.y - fAdd);
+		int meter = meter2Score(nguiCam.transform.localPosition.y - fCameraOffset);
 		int bestScore = meter2Score(MultiPlayMenuManager.Instance.mProgress.data.fMeter);
 		if( meter > bestScore ) {
-			MultiPlayMenuManager.Instance.mProgress.data.fMeter = nguiCam.transform.localPosition.y - fAdd;
+			MultiPlayMenuManager.Instance.mProgress.data.fMeter = nguiCam.transform.localPosition.y - fCameraOffset;
 			int s = meter2Score(MultiPlayMenuManager.Instance.mProgress.data.fMeter);
 			BestScore.text = "New Record";
 			MultiPlayMenuManager.Instance.PostToLeaderboard(s, (long)MultiPlayMenuManager.Instance.getCountryNumber());
@@ -403,7 +398,7 @@ public class CGame : MonoBehaviour {
 		}
 		
 		if( meter > 0 ) {
-			iGetCoin = (int)(meter / 25);
+			iGetCoin = meter / 25;
 		}
 		else {
 			meter = 0;
@@ -459,7 +454,7 @@ public class CGame : MonoBehaviour {
 		
 		if( bChance ) {
 			iGetCoin = iGetCoin * player._ball.iCoin;
-			iLastGetCoin = (int)(meter / 25) * player._ball.iCoin;
+			iLastGetCoin = meter / 25 * player._ball.iCoin;
 		}
 		else {
 			iGetCoin = iGetCoin * player._ball.iCoin;
@@ -493,15 +488,15 @@ public class CGame : MonoBehaviour {
 
 
 	void viewOutCheckBlocks() {
-		float fNewPosition = 0;
+		float fCameraOffset = 0;
 		if( MultiPlayMenuManager.Instance.b18_9 )
 		{
-			fNewPosition = 80;
+			fCameraOffset = 80;
 		}
 
 		for(int i=0; i<Blocks.Length; i++) {
 			if( Blocks[i].gameObject.activeSelf ) {
-				if( (nguiCam.transform.localPosition.y - fNewPosition) - Blocks[i].gameObject.transform.localPosition.y > 750 ) {
+				if( (nguiCam.transform.localPosition.y - fCameraOffset) - Blocks[i].gameObject.transform.localPosition.y > 750 ) {
 					Blocks[i].gameObject.SetActive(false);
 				}
 			}
@@ -509,15 +504,15 @@ public class CGame : MonoBehaviour {
 	}
 	
 	void viewOutCheckCoins() {
-		float fNewPosition = 0;
+		float fCameraOffset = 0;
 		if( MultiPlayMenuManager.Instance.b18_9 )
 		{
-			fNewPosition = 80;
+			fCameraOffset = 80;
 		}
 
 		for(int i=0; i<Coins.Length; i++) {
 			if( Coins[i].gameObject.activeSelf ) {
-				if( (nguiCam.transform.localPosition.y - fNewPosition) - Coins[i].gameObject.transform.localPosition.y > 750 ) {
+				if( (nguiCam.transform.localPosition.y - fCameraOffset) - Coins[i].gameObject.transform.localPosition.y > 750 ) {
 					Coins[i].gameObject.SetActive(false);
 				}
 			}
@@ -525,20 +520,20 @@ public class CGame : MonoBehaviour {
 	}
 
 	void viewOutCheckWalls() {
-		float fNewPosition = 0;
+		float fCameraOffset = 0;
 		if( MultiPlayMenuManager.Instance.b18_9 )
 		{
-			fNewPosition = 80;
+			fCameraOffset = 80;
 		}
 
 		for(int i=0; i<Walls.Length; i++) {
 			if( Walls[i].gameObject.activeSelf ) {
-				if( (nguiCam.transform.localPosition.y - fNewPosition) - Walls[i].gameObject.transform.localPosition.y > 750 ) {
+				if( (nguiCam.transform.localPosition.y - fCameraOffset) - Walls[i].gameObject.transform.localPosition.y > 750 ) {
 					Walls[i].gameObject.SetActive(false);
 				}
 			}
 			if( Walls2[i].gameObject.activeSelf ) {
-				if( (nguiCam.transform.localPosition.y - fNewPosition) - Walls2[i].gameObject.transform.localPosition.y > 750 ) {
+				if( (nguiCam.transform.localPosition.y - fCameraOffset) - Walls2[i].gameObject.transform.localPosition.y > 750 ) {
 					Walls2[i].gameObject.SetActive(false);
 				}
 			}
@@ -567,7 +562,7 @@ public class CGame : MonoBehaviour {
 		}
 	}
 
-	void createBlocks(float fCreatePosition, int min, int max, int hp_min, int hp_max, int iWave) {
+	void createBlocks(float fCreatePosition, int min, int max, int hp_min, int hp_max, int zombieType) {
 
 		// shuffle
 		for(int i=0; i<CoinAndBlockshuffleIdxArray.Length; i++) {
@@ -584,17 +579,17 @@ public class CGame : MonoBehaviour {
 				if( !Blocks[j].gameObject.activeSelf ) {
 					if( iCreateCount == 5 ) {
 						if( i == 0 ) {
-							Blocks[j].create(new Vector3(-360+(w*0.5f)+(w*CoinAndBlockshuffleIdxArray[i]), fCreatePosition, 0), (int)(hp_min*0.3f), (int)(hp_max*0.3f), iWave);
+							Blocks[j].create(new Vector3(-360+(w*0.5f)+(w*CoinAndBlockshuffleIdxArray[i]), fCreatePosition, 0), (int)(hp_min*0.3f), (int)(hp_max*0.3f), zombieType);
 						}
 						else if( i == 1 ) {
-							Blocks[j].create(new Vector3(-360+(w*0.5f)+(w*CoinAndBlockshuffleIdxArray[i]), fCreatePosition, 0), (int)(hp_min*0.5f), (int)(hp_max*0.5f), iWave);
+							Blocks[j].create(new Vector3(-360+(w*0.5f)+(w*CoinAndBlockshuffleIdxArray[i]), fCreatePosition, 0), (int)(hp_min*0.5f), (int)(hp_max*0.5f), zombieType);
 						}
 						else {
-							Blocks[j].create(new Vector3(-360+(w*0.5f)+(w*CoinAndBlockshuffleIdxArray[i]), fCreatePosition, 0), hp_min, hp_max, iWave);
+							Blocks[j].create(new Vector3(-360+(w*0.5f)+(w*CoinAndBlockshuffleIdxArray[i]), fCreatePosition, 0), hp_min, hp_max, zombieType);
 						}
 					}
 					else {
-						Blocks[j].create(new Vector3(-360+(w*0.5f)+(w*CoinAndBlockshuffleIdxArray[i]), fCreatePosition, 0), hp_min, hp_max, iWave);
+						Blocks[j].create(new Vector3(-360+(w*0.5f)+(w*CoinAndBlockshuffleIdxArray[i]), fCreatePosition, 0), hp_min, hp_max, zombieType);
 					}
 
 					break;
@@ -699,7 +694,7 @@ public class CGame : MonoBehaviour {
 		
 		this.onCancelExitButton();
 		
-		door.GetComponent<CDoor>().iChangeSceneNumber = 0;
+		door.iChangeSceneNumber = 0;
 		door.GetComponent<Animation>().Play("door");
 		
 		CSound.Instance.stopSound();
