@@ -35,7 +35,7 @@ public class CShop : MonoBehaviour {
 
 
 	private int iGetCoin;
-	private float iGetCoinTimer;
+	private float fGetCoinTimer;
 
 
     public void Awake()
@@ -93,7 +93,7 @@ public class CShop : MonoBehaviour {
 		refreshCoin ();
 
 		iGetCoin = 0;
-		iGetCoinTimer = 0;
+		fGetCoinTimer = 0;
 	}
 
 	public void refreshCoin()
@@ -104,7 +104,7 @@ public class CShop : MonoBehaviour {
 		int iNewPos = 306 - mycoin.GetComponent<UILabel>().width;
 		Vector3 newpos = mycoin.transform.localPosition;
 		newpos.x = iNewPos;
-		CoinIcon.transform.transform.localPosition = newpos;
+		CoinIcon.transform.localPosition = newpos;
 
 	}
 
@@ -160,7 +160,7 @@ public class CShop : MonoBehaviour {
             // Unowned skin: shows the buy button and price, dimmed to 0.5 when coins fall short of
             // the price.
             if ( MultiPlayMenuManager.Instance.mProgress.data.skinData[currentBallIdx] == false) {
-				equipButton.GetComponent<UISprite>().spriteName = "buy button";
+				highlight.spriteName = "buy button";
 				
 				if( availableBuyBall( currentBallIdx) ){
 					highlight.alpha = 1.0f;
@@ -208,10 +208,10 @@ public class CShop : MonoBehaviour {
 		// takes 30 steps.
 		if (iGetCoin > 0) {
 			
-			iGetCoinTimer+=Time.deltaTime;
-			if( iGetCoinTimer > 0.02f )
+			fGetCoinTimer+=Time.deltaTime;
+			if( fGetCoinTimer > 0.02f )
 			{
-				iGetCoinTimer = 0;
+				fGetCoinTimer = 0;
 				iGetCoin-=10;
 				// Clamp for pending amounts that are not a multiple of 10.
 				if( iGetCoin < 0 )
@@ -240,7 +240,7 @@ public class CShop : MonoBehaviour {
 	private void setBallPriceObjAlpha( float f )
 	{
 		ballPriceIcon.GetComponent<UISprite> ().alpha = f;
-		ballPriceText.GetComponent<UILabel> ().alpha = f;
+		ballPriceText.alpha = f;
 	}
 
 	private string getBallPrice( int ballNumber )
