@@ -27,96 +27,96 @@ public class CBallitem : MonoBehaviour
 		abilityTextObj = Etc.getChildGameObject (gameObject, "abilityText");
 		abilityiConObj = Etc.getChildGameObject (gameObject, "abilityiCon");
 
-		abilityiConWidget = abilityiConObj.gameObject.GetComponent<UIWidget> ();
+		abilityiConWidget = abilityiConObj.GetComponent<UIWidget> ();
 	}
 
 	public void setType (int iNumber)
 	{
 		UILabel label = abilityTextObj.GetComponent<UILabel> ();
-		UISprite sprite1 = abilityiConObj.GetComponent<UISprite> ();
+		UISprite sprite = abilityiConObj.GetComponent<UISprite> ();
 
 		// Each case must agree with CBall.setType for the same number. Ball types show the count,
 		// coin types a multiplier, and magazine types a bonus.
 		switch (iNumber) {
 		case 0:
 		default:
-			sprite1.spriteName = "ball x";
+			sprite.spriteName = "ball x";
 			label.text = "X5";
 			break;
 		case 1:
-			sprite1.spriteName = "ball x";
+			sprite.spriteName = "ball x";
 			label.text = "X10";
 			break;
 		case 2:
-			sprite1.spriteName = "ball x";
+			sprite.spriteName = "ball x";
 			label.text = "X15";
 			break;
 		case 3:
-			sprite1.spriteName = "ball x";
+			sprite.spriteName = "ball x";
 			label.text = "X20";
 			break;
 		case 4:
-			sprite1.spriteName = "ball x";
+			sprite.spriteName = "ball x";
 			label.text = "X25";
 			break;
 		case 5:
-			sprite1.spriteName = "ball x";
+			sprite.spriteName = "ball x";
 			label.text = "X30";
 			break;
 		case 6:
-			sprite1.spriteName = "ball x";
+			sprite.spriteName = "ball x";
 			label.text = "X35";
 			break;
 		case 7:
-			sprite1.spriteName = "ball x";
+			sprite.spriteName = "ball x";
 			label.text = "X40";
 			break;
 		case 8:
-			sprite1.spriteName = "ball x";
+			sprite.spriteName = "ball x";
 			label.text = "X50";
 			break;
 		case 9:
-			sprite1.spriteName = "ball x";
+			sprite.spriteName = "ball x";
 			label.text = "X60";
 			break;
 		case 10:
-			sprite1.spriteName = "ball x";
+			sprite.spriteName = "ball x";
 			label.text = "X70";
 			break;
 		case 11:
-			sprite1.spriteName = "ball x";
+			sprite.spriteName = "ball x";
 			label.text = "X80";
 			break;
 		case 12:
-			sprite1.spriteName = "gold x2";
+			sprite.spriteName = "gold x2";
 			label.text = "X2";
 			break;
 		case 13:
-			sprite1.spriteName = "ball x";
+			sprite.spriteName = "ball x";
 			label.text = "X100";
 			break;
 		case 14:
-			sprite1.spriteName = "magazine x2";
+			sprite.spriteName = "magazine x2";
 			label.text = "+2";
 			break;
 		case 15:
-			sprite1.spriteName = "magazine x2";
+			sprite.spriteName = "magazine x2";
 			label.text = "+3";
 			break;
 		case 16:
-			sprite1.spriteName = "gold x2";
+			sprite.spriteName = "gold x2";
 			label.text = "X3";
 			break;
 		case 17:
-			sprite1.spriteName = "magazine x2";
+			sprite.spriteName = "magazine x2";
 			label.text = "+4";
 			break;
 		case 18:
-			sprite1.spriteName = "gold x2";
+			sprite.spriteName = "gold x2";
 			label.text = "X4";
 			break;
 		case 19:
-			sprite1.spriteName = "demage x2";
+			sprite.spriteName = "demage x2";
 			label.text = "X2";
 			break;
 		}
