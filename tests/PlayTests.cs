@@ -6,9 +6,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of the game, from the start program as a player reaches it.
+/// One test for each thing the game lets a player do, from the start program as a player reaches it.
 /// </summary>
-public class JobTests : GameTest
+public class PlayTests : GameTest
 {
 	[Fact]
 	public void MenuAnimatesStartLoadsTheGameAndTheDoorOpensOnReturn()
