@@ -39,10 +39,10 @@ public class MultiPlayMenuManager : MonoBehaviour
 		}
 		else if (MultiPlayMenuManager.Instance != this)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(base.gameObject);
 			return;
 		}
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(base.gameObject);
 		this.mProgress = CSaveGame.LoadFromDisk();
 		this.b18_9 = ((float)Screen.height / Screen.width >= 1.9f);
 		RewardBasedVideoAd.Instance.LoadAd();
