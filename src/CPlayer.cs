@@ -218,8 +218,8 @@ public class CPlayer : MonoBehaviour
 		}
 		else if (Input.touchCount >= 2)
 		{
-			// When both touches began at the same moment, fTouchOffset stays 0 and the head steers left,
-			// if left is allowed.
+			// When both touches began at the same moment, fTouchOffset stays 0 and the head steers
+			// left, if left is allowed.
 			if (this.touchTime[0] > this.touchTime[1])
 			{
 				fTouchOffset = Input.touches[0].position.x - Screen.width * 0.5f;
